@@ -67,7 +67,7 @@ public class spaceship : MonoBehaviour
 
     private Transform myTransform;
 
-    private bool paused;
+    public bool paused;
 
     public spaceship()
     {
