@@ -1,0 +1,39 @@
+// Plays the game through the scene host as a player would: typed commands in, printed lines out.
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+sealed class Play
+{
+    readonly StringWriter output = new StringWriter();
+    int read;
+
+    /// <summary>Starts the host at the main menu, with PlayerPrefs in that file or in memory.</summary>
+    public Play(string prefs = null) => Host.Start(prefs, output);
+
+    /// <summary>New game, then no to the tutorial prompt: level 1 with a fresh save.</summary>
+    public static Play Level1()
+    {
+        var play = new Play();
+        play.Do("click 300 190", "wait 0.02", "click 450 320", "wait 0.04");
+        return play;
+    }
+
+    /// <summary>Runs the commands and returns what was printed since the last call.</summary>
+    public string Do(params string[] commands)
+    {
+        foreach (var c in commands)
+            Host.Command(c);
+        var text = output.ToString().Substring(read);
+        read += text.Length;
+        return text;
+    }
+
+    public string Gui() => Do("gui");
+
+    public static T Get<T>(string name) where T : Component =>
+        Engine.Objects.First(g => g.name == name).GetComponent<T>();
+}
