@@ -23,7 +23,7 @@ public class bestiaryMenuGUI : MonoBehaviour
     public Transform mainPoint;
     public Transform masterObj;
     public Transform platform;
-    int level;
+    public int level;
     Texture curImage;
 
     /// <summary>

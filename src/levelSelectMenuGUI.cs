@@ -17,10 +17,10 @@ public class levelSelectMenuGUI : MonoBehaviour
 	public Transform masterObj;
 	
 	/// <summary>
-	/// Never assigned in this class, so it stays 0 here and only the tutorial button is live unless
-	/// something else sets it.
+	/// The saved level, set by name from the shop's Awake; while it is 0 only the tutorial button
+	/// is live.
 	/// </summary>
-	private int level;
+	public int level;
 	
 	void OnGUI () 
 	{ 
