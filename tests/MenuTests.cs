@@ -98,7 +98,8 @@ public class MenuTests
     {
         var path = System.IO.Path.GetTempFileName();
         var play = new Play(path);
-        play.Do("click 300 190", "wait 0.02", "click 450 320", "wait 0.04", "press Fire1", "wait 10", "release Fire1", "wait 4");
+        play.Do("click 300 190", "wait 0.02", "click 450 320", "wait 0.04");
+        play.ClearLevel();
         Assert.Contains("scene: 2", play.Do("click 450 150", "wait 2.1"));
 
         play = new Play(path);

@@ -30,6 +30,16 @@ sealed class Play
         return play;
     }
 
+    /// <summary>Holds Fire1 until the level's last enemy is down, then waits out the cutscene's intro.</summary>
+    public string ClearLevel()
+    {
+        var handler = Get<level>("LevelHandler");
+        var text = Do("press Fire1");
+        for (var i = 0; i < 60 && handler.enemys > 0; i++)
+            text += Do("wait 0.5");
+        return text + Do("release Fire1", "wait 3.1");
+    }
+
     /// <summary>Runs the commands and returns what was printed since the last call.</summary>
     public string Do(params string[] commands)
     {
