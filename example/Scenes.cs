@@ -230,8 +230,9 @@ static class Scenes
         Add<EnemyAI>(d.gameObject);
         var spike = Make("spike", d.transform, 0, 0, 4);
         Add<deathOnImpact>(spike);
+        Add<SphereCollider>(spike).radius = 1;
         var trigger = Add<SphereCollider>(spike);
-        (trigger.radius, trigger.isTrigger) = (2, true);
+        (trigger.radius, trigger.isTrigger) = (2.5f, true);
     }
 
     /// <summary>Levels 1 to 19: enemies ahead of the ship, more kinds as the levels go on.</summary>
@@ -249,7 +250,7 @@ static class Scenes
             Add<asteroid>(rock);
         }
         if (n >= 3)
-            Dreadnoght(0, 120, shot, boom);
+            Dreadnoght(0, 100, shot, boom);
         if (n >= 6)
         {
             var stinger = Basic(-20, 90, false, shot, boom, "irachanius").gameObject;
