@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -20,7 +21,7 @@ public class BossTests
         var boss = Play.Get<symbiostella>("symbiostella");
         var ship = Play.Get<spaceship>("spaceship");
         play.Do("press Fire1", "wait 0.5");
-        Assert.Contains("Box 275 31 " + 200 * boss.health / 50000 + " 20 bar", play.Gui());
+        Assert.Contains("Box 275 31 " + (200 * boss.health / 50000).ToString("0.##", CultureInfo.InvariantCulture) + " 20 bar", play.Gui());
         play.Do("wait 0.9", "release Fire1");
         Assert.InRange(boss.health, 30000, 37499);
         Assert.False(boss.enabled);

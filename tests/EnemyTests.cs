@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -31,7 +32,7 @@ public class EnemyTests
             play.Do("wait 0.25");
         Assert.InRange(ship.health, 1, 90);
         Assert.True(shooter.position.z < z);
-        Assert.Contains("Box 546 35 " + 1.5f * (100 - ship.health) + " 20 healthTex", play.Do("wait 0.02", "gui"));
+        Assert.Contains("Box 546 35 " + (1.5f * (100 - ship.health)).ToString(CultureInfo.InvariantCulture) + " 20 healthTex", play.Do("wait 0.02", "gui"));
     }
 
     [Fact]
