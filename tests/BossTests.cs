@@ -9,7 +9,7 @@ public class BossTests
     {
         var play = Play.Saved("curLevel=20 laserLevel=4 " + prefs);
         play.Do("click 300 150", "wait 0.04", "axis Mouse ScrollWheel 1", "wait 0.02", "axis Mouse ScrollWheel 0");
-        play.Do("press Fire1", "wait " + seconds, "release Fire1");
+        play.Do("press Fire1", "wait " + seconds.ToString(CultureInfo.InvariantCulture), "release Fire1");
         return play;
     }
 
