@@ -20,7 +20,7 @@ public class symbiostella : MonoBehaviour
 		this.player = gameObject.transform;
 		this.myTrans = this.transform;
 		this.animation["new_idle"].wrapMode = WrapMode.Loop;
-		this.animation["flying"].wrapMode = WrapMode.Loop;
+		this.animation["new_flying"].wrapMode = WrapMode.Loop;
 		this.animation["mouth"].layer = 1;
 	}
 	public virtual void OnGUI ()

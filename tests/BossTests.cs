@@ -62,8 +62,9 @@ public class BossTests
         var boss = Play.Get<symbiostella>("symbiostella");
         play.Do("wait 29.9");
         Assert.Equal(90, boss.transform.position.z);
-        play.Do("wait 1");
+        play.Do("wait 3");
         Assert.True(boss.inFlight);
         Assert.True(boss.transform.position.z < 90);
+        Assert.True(boss.animation["new_flying"].time > 0);
     }
 }
