@@ -2,7 +2,6 @@
 // access, arithmetic and coercion that the scripts' compiled UnityScript calls.
 using System;
 using System.Globalization;
-using System.Reflection;
 
 namespace Boo.Lang.Runtime
 {
@@ -14,9 +13,12 @@ namespace Boo.Lang.Runtime
             var type = target.GetType();
             var property = type.GetProperty(name);
             if (property != null)
+            {
                 property.SetValue(target, Coerce(value, property.PropertyType));
-            else
-                (type.GetField(name) ?? throw new MissingMemberException(type.Name, name)).SetValue(target, Coerce(value, type.GetField(name).FieldType));
+                return value;
+            }
+            var field = type.GetField(name) ?? throw new MissingMemberException(type.Name, name);
+            field.SetValue(target, Coerce(value, field.FieldType));
             return value;
         }
 

@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public enum PlayMode { StopSameLayer, StopAll }
 
-    public enum WrapMode { Default, Once, Loop }
+    public enum WrapMode { Default, Loop }
 
     public class AnimationClip : Object
     {
