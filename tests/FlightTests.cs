@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -66,7 +65,7 @@ public class FlightTests
         Assert.Equal(0, Time.timeScale);
         Assert.Contains("scene: 0", play.Do("click 380 290", "wait 0.02"));
         Assert.Equal(1, Time.timeScale);
-        Assert.Single(Engine.Objects.Where(g => g.name == "masterGameObject"));
+        Assert.Single(Engine.Objects, g => g.name == "masterGameObject");
         Assert.False(Play.Get<spaceship>("spaceship").gameObject.active);
     }
 

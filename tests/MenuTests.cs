@@ -11,7 +11,7 @@ public class MenuTests
         Assert.DoesNotContain("continueButton", play.Gui());
         Assert.Contains("Label 175 80 400 300 tutPopUp", play.Do("click 300 190", "wait 0.04", "gui"));
         Assert.Contains("scene: 21", play.Do("click 250 320", "wait 0.02"));
-        Assert.Single(Engine.Objects.Where(g => g.name == "masterGameObject"));
+        Assert.Single(Engine.Objects, g => g.name == "masterGameObject");
         Assert.NotNull(Play.Get<tutor>("tutor"));
     }
 
@@ -96,13 +96,12 @@ public class MenuTests
     [Fact]
     public void ClearedLevelIsSavedAndARestartContinuesFromIt()
     {
-        var path = System.IO.Path.GetTempFileName();
-        var play = new Play(path);
+        var play = Play.Saved("");
         play.Do("click 300 190", "wait 0.02", "click 450 320", "wait 0.04");
         play.ClearLevel();
         Assert.Contains("scene: 2", play.Do("click 450 150", "wait 2.1"));
 
-        play = new Play(path);
+        play = new Play(Play.PrefsFile);
         Assert.Contains("continueButton", play.Gui());
         var levels = play.Do("click 300 270", "wait 0.02", "gui");
         Assert.Contains("Label 546 120 137 34 2", levels);

@@ -14,12 +14,14 @@ sealed class Play
     /// <summary>Starts the host at the main menu, with PlayerPrefs in that file or in memory.</summary>
     public Play(string prefs = null) => Host.Start(prefs, output);
 
-    /// <summary>Starts the host on a PlayerPrefs file that holds these key=value lines.</summary>
+    /// <summary>The PlayerPrefs file of the tests, which run one at a time.</summary>
+    public static readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "shooter-tests-playerprefs.txt");
+
+    /// <summary>Starts the host on the tests' PlayerPrefs file, holding these key=value lines.</summary>
     public static Play Saved(string prefs)
     {
-        var path = Path.GetTempFileName();
-        File.WriteAllText(path, prefs.Replace(' ', '\n'));
-        return new Play(path);
+        File.WriteAllText(PrefsFile, prefs.Replace(' ', '\n'));
+        return new Play(PrefsFile);
     }
 
     /// <summary>New game, then no to the tutorial prompt: level 1 with a fresh save.</summary>
