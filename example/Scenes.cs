@@ -149,8 +149,8 @@ static class Scenes
         (b.spawnPoints0, b.spawnPoints1, b.spawnPoints2, b.spawnPoints3, b.spawnPoints4) =
             (Points(b.transform, 1, 2), Points(b.transform, 2, 2), Points(b.transform, 3, 2), Points(b.transform, 4, 2), Points(b.transform, 5, 2));
         var l = Add<laser>(Make("laser", guns));
-        l.powerUsage = 10;
-        l.levelDamages = new[] { 150f, 300, 600, 1200, 5000 };
+        l.powerUsage = 30;
+        l.levelDamages = new[] { 150f, 300, 600, 1200, 10000 };
         l.sizeLevels = new[] { 0.2f, 0.3f, 0.4f, 0.5f, 0.6f };
         l.laserPoint1 = Make("laserPoint1", l.transform, -1, 0, 2).transform;
         l.laserPoint2 = Make("laserPoint2", l.transform, 1, 0, 2).transform;

@@ -20,9 +20,9 @@ public class BossTests
         Assert.Contains("Box 275 31 200 20 bar", play.Gui());
         var boss = Play.Get<symbiostella>("symbiostella");
         var ship = Play.Get<spaceship>("spaceship");
-        play.Do("press Fire1", "wait 0.5");
+        play.Do("press Fire1", "wait 0.3");
         Assert.Contains("Box 275 31 " + (200 * boss.health / 50000).ToString("0.##", CultureInfo.InvariantCulture) + " 20 bar", play.Gui());
-        play.Do("wait 0.9", "release Fire1");
+        play.Do("wait 0.4", "release Fire1");
         Assert.InRange(boss.health, 30000, 37499);
         Assert.False(boss.enabled);
         Assert.DoesNotContain("shockwave", play.Do("wait 6.5"));
@@ -34,7 +34,7 @@ public class BossTests
     [Fact]
     public void ShockwaveSparesAShipOutOfRange()
     {
-        var play = Laser("", 1.4f);
+        var play = Laser("", 0.7f);
         Play.Get<spaceship>("spaceship").transform.position = new Vector3(0, 0, -300);
         Assert.Contains("log: shockwave", play.Do("wait 7.1"));
         Assert.True(Play.Get<spaceship>("spaceship").gameObject.active);

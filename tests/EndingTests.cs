@@ -8,7 +8,10 @@ public class EndingTests
     {
         var play = Play.Saved("curLevel=20 laserLevel=4 cash=5");
         play.Do("click 300 150", "wait 0.04", "axis Mouse ScrollWheel 1", "wait 0.02", "axis Mouse ScrollWheel 0", "press Fire1");
-        Assert.Contains("scene: 22", play.Do("wait 5.5", "release Fire1"));
+        var shown = "";
+        for (var i = 0; i < 50 && !shown.Contains("scene: 22"); i++)
+            shown += play.Do("wait 0.1");
+        Assert.Contains("scene: 22", shown + play.Do("release Fire1"));
         Assert.Equal((20, 300005), (PlayerPrefs.GetInt("curLevel"), PlayerPrefs.GetInt("cash")));
 
         play.Do("wait 2.5");

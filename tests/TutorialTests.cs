@@ -8,6 +8,7 @@ public class TutorialTests
     {
         var play = new Play();
         play.Do("click 300 190", "wait 0.02", "click 250 320", "wait 0.04");
+        Assert.DoesNotContain("crosshairs", play.Gui());
         var tutor = Play.Get<tutor>("tutor");
         var first = tutor.steps[0];
         play.Do("axis Vertical 1", "wait 0.1", "axis Vertical 0");

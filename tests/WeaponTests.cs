@@ -27,7 +27,7 @@ public class WeaponTests
         play.Do("press Fire1", "wait 0.2");
         Assert.True(Play.Get<ParticleEmitter>("laserPoint2").emit);
         Assert.Equal(20, enemy.health, 0);
-        Assert.Equal(98.5, ship.energy, 0);
+        Assert.Equal(94.4, ship.energy, 0);
         play.Do("release Fire1", "wait 0.02");
         Assert.False(Play.Get<ParticleEmitter>("laserPoint2").emit);
 
@@ -50,21 +50,20 @@ public class WeaponTests
     [Fact]
     public void EmptyEnergyOverheatsTheWeaponUntilItHasCooled()
     {
-        var play = new Play();
-        play.Do("click 300 190", "wait 0.02", "click 250 320", "wait 0.04");
-        Assert.DoesNotContain("crosshairs", play.Gui());
-        play.Do("axis Mouse ScrollWheel 1", "wait 0.02", "axis Mouse ScrollWheel 0", "press Fire1");
-        var ship = Play.Get<spaceship>("spaceship");
-        for (var i = 0; i < 30 && ship.energy >= 0.01f; i++)
-            play.Do("wait 0.5");
-        var hot = play.Do("wait 0.04", "gui");
-        Assert.Contains("Label 645 287 25 140 overheatImage", hot);
-        Assert.False(Play.Get<laser>("laser").enabled);
+        var play = Play.Level1();
+        play.Do("axis Mouse ScrollWheel 1", "wait 0.02", "axis Mouse ScrollWheel 0", "press Fire1", "wait 0.4", "release Fire1");
+        Assert.Equal(1, Play.Get<level>("LevelHandler").enemys);
+        play.Do("axis Mouse X 90", "wait 1", "axis Mouse X 0", "press Fire1");
+        var beam = Play.Get<laser>("laser");
+        for (var i = 0; i < 100 && beam.enabled; i++)
+            play.Do("wait 0.1");
+        Assert.InRange(Play.Get<spaceship>("spaceship").energy, 0, 0.5f);
+        Assert.Contains("Label 645 287 25 140 overheatImage", play.Gui());
         play.Do("axis Mouse ScrollWheel 1", "wait 0.02", "axis Mouse ScrollWheel 0");
         Assert.Equal(1, Play.Get<weapons>("weapons").curWeapon);
 
         Assert.DoesNotContain("overheatImage", play.Do("release Fire1", "wait 3", "gui"));
-        Assert.True(Play.Get<laser>("laser").enabled);
+        Assert.True(beam.enabled);
         play.Do("axis Mouse ScrollWheel 1", "wait 0.02", "axis Mouse ScrollWheel 0");
         Assert.Equal(2, Play.Get<weapons>("weapons").curWeapon);
     }
