@@ -71,11 +71,7 @@ public static class Host
                     break;
             }
         }
-        catch (FormatException)
-        {
-            output.WriteLine("host: bad command " + line);
-        }
-        catch (ArgumentException)
+        catch (Exception e) when (e is FormatException || e is ArgumentException)
         {
             output.WriteLine("host: bad command " + line);
         }

@@ -116,9 +116,7 @@ static class Scenes
         craft.healths = new[] { 100f, 150, 200, 300, 400 };
         craft.rechargeRates = new[] { 2f, 3, 4, 6, 8 };
         craft.master = master.transform;
-        var wreck = Make("deadShip");
-        Add<gameOver>(wreck);
-        craft.deadShip = Engine.Prefab(wreck).transform;
+        craft.deadShip = Prefab<gameOver>("deadShip");
         var pauseBox = Add<pause>(ship);
         pauseBox.enabled = false;
         Add<Radar>(ship).centerObject = ship.transform;
@@ -143,9 +141,8 @@ static class Scenes
         w.mainCam = shipCam.transform;
         var guns = Make("guns", armory.transform).transform;
         var b = Add<blaster>(Make("blaster", guns));
-        var shot = Make("blasterProjectile");
-        Add<blasterProjectile>(shot).speed = 40;
-        b.projectile = Engine.Prefab(shot).transform;
+        b.projectile = Prefab<blasterProjectile>("blasterProjectile");
+        b.projectile.GetComponent<blasterProjectile>().speed = 40;
         (b.spawnPoints0, b.spawnPoints1, b.spawnPoints2, b.spawnPoints3, b.spawnPoints4) =
             (Points(b.transform, 1, 2), Points(b.transform, 2, 2), Points(b.transform, 3, 2), Points(b.transform, 4, 2), Points(b.transform, 5, 2));
         var l = Add<laser>(Make("laser", guns));

@@ -7,8 +7,8 @@ public class BossTests
     /// <summary>Continues a save at the boss level with the laser at its top level, and fires it.</summary>
     static Play Laser(string prefs, float seconds)
     {
-        var play = Play.Saved("curLevel=20 laserLevel=4 " + prefs);
-        play.Do("click 300 150", "wait 0.04", "axis Mouse ScrollWheel 1", "wait 0.02", "axis Mouse ScrollWheel 0");
+        var play = Play.Continue("curLevel=20 laserLevel=4 " + prefs);
+        play.Do("axis Mouse ScrollWheel 1", "wait 0.02", "axis Mouse ScrollWheel 0");
         play.Do("press Fire1", "wait " + seconds.ToString(CultureInfo.InvariantCulture), "release Fire1");
         return play;
     }

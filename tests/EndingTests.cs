@@ -6,8 +6,8 @@ public class EndingTests
     [Fact]
     public void KillingTheBossSavesTheWinAndTheEndingRollsCreditsBackToTheMenu()
     {
-        var play = Play.Saved("curLevel=20 laserLevel=4 cash=5");
-        play.Do("click 300 150", "wait 0.04", "axis Mouse ScrollWheel 1", "wait 0.02", "axis Mouse ScrollWheel 0", "press Fire1");
+        var play = Play.Continue("curLevel=20 laserLevel=4 cash=5");
+        play.Do("axis Mouse ScrollWheel 1", "wait 0.02", "axis Mouse ScrollWheel 0", "press Fire1");
         var shown = "";
         for (var i = 0; i < 50 && !shown.Contains("scene: 22"); i++)
             shown += play.Do("wait 0.1");

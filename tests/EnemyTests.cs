@@ -5,13 +5,6 @@ using Xunit;
 
 public class EnemyTests
 {
-    static Play Continue(string prefs)
-    {
-        var play = Play.Saved(prefs);
-        play.Do("click 300 150", "wait 0.04");
-        return play;
-    }
-
     [Fact]
     public void EnemyClosesInShootsTheShipAndDiesOnceLeavingAnExplosion()
     {
@@ -38,7 +31,7 @@ public class EnemyTests
     [Fact]
     public void RammingRocksStingersAndSpikesHurtsTheShip()
     {
-        var play = Continue("curLevel=6");
+        var play = Play.Continue("curLevel=6");
         var ship = Play.Get<spaceship>("spaceship");
         ship.health = 100000;
         ship.transform.position = Play.Get<Transform>("asteroid").position - new Vector3(0, 0, 4);
@@ -62,7 +55,7 @@ public class EnemyTests
     [Fact]
     public void DreadnoghtChasesWithinSeeDistanceAndSpreadsItsVolley()
     {
-        var play = Continue("curLevel=3");
+        var play = Play.Continue("curLevel=3");
         var ai = Play.Get<EnemyAI>("dreadnoght");
         var ship = Play.Get<spaceship>("spaceship").transform;
         play.Do("wait 0.02");
@@ -87,7 +80,7 @@ public class EnemyTests
     [Fact]
     public void NestRegistersAndSpawnsAtItsSpawnTimes()
     {
-        var play = Continue("curLevel=10");
+        var play = Play.Continue("curLevel=10");
         var handler = Play.Get<level>("LevelHandler");
         Assert.Equal(5, handler.enemys);
         play.Do("wait 1.1");

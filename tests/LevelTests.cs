@@ -33,8 +33,7 @@ public class LevelTests
     [Fact]
     public void ShopSellsOnlyWhatTheCashCovers()
     {
-        var play = Play.Saved("curLevel=1 cash=1000 shipBatteryLevel=3 blasterLevel=1");
-        play.Do("click 300 150", "wait 0.04");
+        var play = Play.Continue("curLevel=1 cash=1000 shipBatteryLevel=3 blasterLevel=1");
         play.ClearLevel();
         var shop = Play.Get<shop>("masterGameObject");
         Assert.Equal(1100, shop.cash);

@@ -32,6 +32,14 @@ sealed class Play
         return play;
     }
 
+    /// <summary>Starts on a save of these key=value lines and continues it from the main menu.</summary>
+    public static Play Continue(string prefs)
+    {
+        var play = Saved(prefs);
+        play.Do("click 300 150", "wait 0.04");
+        return play;
+    }
+
     /// <summary>Holds Fire1 until the level's last enemy is down, then waits out the cutscene's intro.</summary>
     public string ClearLevel()
     {

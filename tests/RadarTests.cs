@@ -8,8 +8,7 @@ public class RadarTests
     [Fact]
     public void EnemiesInRangeShowAsBlipsTurnedWithTheShip()
     {
-        var play = Play.Saved("curLevel=10");
-        play.Do("click 300 150", "wait 0.04");
+        var play = Play.Continue("curLevel=10");
         Assert.Contains("DrawTexture 0 390 110 70 radarBG", play.Gui());
         var blips = Blips(play);
         Assert.Equal(4, blips.Length);
