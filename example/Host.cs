@@ -44,6 +44,9 @@ public static class Host
                 case "key":
                     Engine.Key(rest);
                     break;
+                case "type":
+                    Engine.Type(rest);
+                    break;
                 case "press":
                     Engine.Press(rest);
                     break;

@@ -5,16 +5,21 @@ using Xunit;
 public class KongregateTests
 {
     [Fact]
-    public void PageLoginFillsThePanelAndTheStatIsKeptWithinZeroAndTen()
+    public void PageLoginFillsThePanelAndTheTypedStatIsKeptWithinZeroAndTen()
     {
         var play = new Play();
         Assert.Contains("page eval: if(typeof(kongregateUnitySupport) != 'undefined'){ kongregateUnitySupport.initAPI('KongregateAPI', 'OnKongregateAPILoaded');}", play.Do());
         Assert.Contains("Label 0 0 114 20 Not Connected", play.Gui());
         play.Do("click 105 30", "wait 0.02");
         Assert.Equal(0, Play.Get<KongregateAPI>("KongregateAPI").statValue);
-        for (var i = 0; i < 12; i++)
+        play.Do("type x", "wait 0.02");
+        Assert.Equal("stat", Play.Get<KongregateAPI>("KongregateAPI").stat);
+        play.Do("click 50 30", "key backspace", "key backspace", "key backspace", "key backspace", "type score", "wait 0.02");
+        play.Do("click 150 30", "type y", "wait 0.02", "click 150 30", "wait 0.02");
+        Assert.Contains("page call: kongregate.stats.submit(score, 2)", play.Do("click 200 30", "wait 0.02"));
+        for (var i = 0; i < 10; i++)
             play.Do("click 150 30", "wait 0.02");
-        Assert.Contains("page call: kongregate.stats.submit(stat, 10)", play.Do("click 200 30", "wait 0.02"));
+        Assert.Contains("page call: kongregate.stats.submit(score, 10)", play.Do("click 200 30", "wait 0.02"));
 
         var panel = play.Do("page KongregateAPI OnKongregateAPILoaded 42|pilot|token", "wait 0.02", "gui");
         Assert.Contains("Connected!", panel);

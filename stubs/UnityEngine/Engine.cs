@@ -22,6 +22,7 @@ namespace UnityEngine
         static TextWriter output;
         static int hold, frame, pendingLoad;
         internal static Vector2? click;
+        internal static Rect? focus;
 
         /// <summary>The GUI draws of the last frame: kind, absolute x y w h, texture name or text.</summary>
         public static readonly List<string> Draws = new List<string>();
@@ -44,6 +45,7 @@ namespace UnityEngine
             output = writer;
             hold = frame = 0;
             click = null;
+            focus = null;
             Time.time = 0;
             Time.timeScale = 1;
             Screen.lockCursor = false;
@@ -55,9 +57,22 @@ namespace UnityEngine
 
         public static void Press(string button) => Input.held.Add(button);
         public static void Release(string button) => Input.held.Remove(button);
-        public static void Key(string name) => Input.keys.Add(name);
         public static void Axis(string name, float value) => Input.axes[name] = value;
-        public static void Click(float x, float y) => click = new Vector2(x, y);
+        public static void Type(string text) => Input.typed += text;
+
+        public static void Key(string name)
+        {
+            Input.keys.Add(name);
+            if (name == "backspace")
+                Type("\b");
+        }
+
+        /// <summary>A click takes the text field focus away, unless it falls in a text field.</summary>
+        public static void Click(float x, float y)
+        {
+            click = new Vector2(x, y);
+            focus = null;
+        }
 
         /// <summary>Keeps the object and its children out of every scene, for Instantiate to copy.</summary>
         public static GameObject Prefab(GameObject g)
@@ -351,13 +366,13 @@ namespace UnityEngine
             Send(new[] { b.gameObject }, method, forB, SendMessageOptions.DontRequireReceiver);
         }
 
-        /// <summary>Records a GUI draw; a button returns true when the frame's click falls in it.</summary>
+        /// <summary>Records a GUI draw; a button or text field returns true when the frame's click falls in it.</summary>
         internal static bool Draw(string kind, Rect r, string content)
         {
             var abs = Absolute(r);
             Draws.Add(kind + " " + Mathf.Text(abs.x) + " " + Mathf.Text(abs.y) + " " + Mathf.Text(abs.width) + " "
                 + Mathf.Text(abs.height) + " " + content);
-            if (kind != "Button" || click == null || !abs.Contains(click.Value))
+            if (kind != "Button" && kind != "TextField" || click == null || !abs.Contains(click.Value))
                 return false;
             click = null;
             return true;

@@ -34,6 +34,8 @@ namespace UnityEngine
         internal static readonly HashSet<string> held = new HashSet<string>(), keys = new HashSet<string>();
         static HashSet<string> heldBefore = new HashSet<string>();
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+        /// <summary>The frame's typed characters, '\b' for a backspace.</summary>
+        internal static string typed = "";
 
         public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v : 0;
         public static bool GetButton(string name) => held.Contains(name);
@@ -45,6 +47,7 @@ namespace UnityEngine
         {
             heldBefore = new HashSet<string>(held);
             keys.Clear();
+            typed = "";
         }
 
         internal static void Clear()
@@ -53,6 +56,7 @@ namespace UnityEngine
             keys.Clear();
             heldBefore.Clear();
             axes.Clear();
+            typed = "";
         }
     }
 
@@ -184,9 +188,16 @@ namespace UnityEngine
         public static void Label(string text) => Engine.Draw("Label", Next(text, new GUILayoutOption[0]), text);
         public static bool Button(string text) => Engine.Draw("Button", Next(text, new GUILayoutOption[0]), text);
 
+        /// <summary>A click in the field gives it the focus; the focused field takes the frame's typed characters.</summary>
         public static string TextField(string text, params GUILayoutOption[] options)
         {
-            Engine.Draw("TextField", Next(text, options), text);
+            var r = Next(text, options);
+            if (Engine.Draw("TextField", r, text))
+                Engine.focus = Engine.Absolute(r);
+            if (!Engine.focus.Equals(Engine.Absolute(r)))
+                return text;
+            foreach (var c in Input.typed)
+                text = c == '\b' ? text.Substring(0, Math.Max(0, text.Length - 1)) : text + c;
             return text;
         }
 
