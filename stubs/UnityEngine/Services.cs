@@ -192,9 +192,10 @@ namespace UnityEngine
         public static string TextField(string text, params GUILayoutOption[] options)
         {
             var r = Next(text, options);
+            var onScreen = Engine.Absolute(r);
             if (Engine.Draw("TextField", r, text))
-                Engine.focus = Engine.Absolute(r);
-            if (!Engine.focus.Equals(Engine.Absolute(r)))
+                Engine.focus = onScreen;
+            if (!Engine.focus.Equals(onScreen))
                 return text;
             foreach (var c in Input.typed)
                 text = c == '\b' ? text.Substring(0, Math.Max(0, text.Length - 1)) : text + c;
