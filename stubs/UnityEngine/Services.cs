@@ -53,10 +53,8 @@ namespace UnityEngine
         internal static void Clear()
         {
             held.Clear();
-            keys.Clear();
-            heldBefore.Clear();
             axes.Clear();
-            typed = "";
+            EndFrame();
         }
     }
 
