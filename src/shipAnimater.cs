@@ -119,6 +119,7 @@ public class shipAnimater : MonoBehaviour
     void FlipOver()
     {
         eulers = myTransform.localEulerAngles;
+        if(eulers.z > 180) eulers.z -= 360;
         fliping = false;
     }
 }

@@ -35,13 +35,16 @@ public class FlightTests
         var play = Play.Level1();
         var arca = Play.Get<Transform>("arca");
         var animater = Play.Get<shipAnimater>("model");
-        play.Do("wait 0.2", "press Horizontal", "wait 0.02", "release Horizontal", "wait 0.2", "press Horizontal", "wait 0.02");
+        play.Do("axis Horizontal 1", "wait 0.1", "axis Horizontal 0", "wait 0.1", "press Horizontal", "wait 0.02", "release Horizontal", "wait 0.2", "press Horizontal", "wait 0.02");
         Assert.False(animater.fliping);
         play.Do("release Horizontal", "wait 0.02", "press Horizontal", "wait 0.02");
         Assert.True(animater.fliping);
+        var roll = animater.eulers.z;
         play.Do("wait 0.6");
         Assert.False(animater.fliping);
         Assert.Equal(2.5, arca.position.x, 0);
+        Assert.True(roll < 0);
+        Assert.Equal(roll, animater.eulers.z, 2);
     }
 
     [Fact]
