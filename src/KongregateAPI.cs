@@ -73,7 +73,7 @@ public class KongregateAPI : MonoBehaviour
         var otherProxies = ((KongregateAPI[])UnityEngine.Object.FindObjectsOfType(typeof(KongregateAPI)));
         // If another instance is already primary, this object is destroyed; otherwise it becomes
         // primary.
-        for (int i = 0; (i < (otherProxies.Length - 1)); i = (i + 1))
+        for (int i = 0; (i < otherProxies.Length); i = (i + 1))
         {
             if ((otherProxies[i].primaryScript == true))
             {
