@@ -62,9 +62,9 @@ public class basicEnemy : MonoBehaviour
     public virtual void ApplyDamage(float damage)
     {
         health = (health - damage);
-        // Health must drop below zero, so exactly 0 survives. Because Destroy is deferred to the
-        // end of the frame, the died flag keeps EnemyDied from being reported twice.
-        if (((health < 0) && (died == false)))
+        // Because Destroy is deferred to the end of the frame, the died flag keeps EnemyDied from
+        // being reported twice.
+        if (((health <= 0) && (died == false)))
         {
             died = true;
             levelHandler.SendMessage("EnemyDied", SendMessageOptions.DontRequireReceiver);

@@ -67,7 +67,7 @@ public class dreadnoght : MonoBehaviour
 		health -= damage;
 		// died makes sure "EnemyDied" is sent only once even when hits keep coming during the 0.5
 		// second delay before destruction.
-		if(health < 0 && !died)
+		if(health <= 0 && !died)
 		{
 			died = true;
 			levelHandler.SendMessage("EnemyDied", SendMessageOptions.DontRequireReceiver);

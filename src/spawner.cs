@@ -72,7 +72,7 @@ public class spawner : MonoBehaviour
         health -= damage;
         // died guards against reporting EnemyDied twice when hits land during the 0.5 s before
         // destruction.
-        if (!(health >= 0) && !died)
+        if (!(health > 0) && !died)
         {
             died = true;
             levelHandler.SendMessage("EnemyDied",

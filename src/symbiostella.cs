@@ -115,7 +115,7 @@ public class symbiostella : MonoBehaviour
 			}
 		}
 		// died guards against a second hit during the 0.1 second wait sending WonGame twice.
-		if (this.health < 0 && this.died == false)
+		if (this.health <= 0 && this.died == false)
 		{
 			this.died = true;
 			this.player.root.SendMessage("WonGame");

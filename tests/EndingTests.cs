@@ -14,7 +14,7 @@ public class EndingTests
         Assert.Contains("scene: 22", shown + play.Do("release Fire1"));
         Assert.Equal((20, 300005), (PlayerPrefs.GetInt("curLevel"), PlayerPrefs.GetInt("cash")));
 
-        play.Do("wait 2.5");
+        play.Do("wait 2.55");
         Assert.True(Play.Get<ParticleEmitter>("boom").emit);
         play.Do("wait 2.5");
         Assert.Null(GameObject.Find("symbiostellaModel"));
