@@ -53,70 +53,45 @@ public class blaster : MonoBehaviour
 		// plays audio but spawns nothing.
 		if(level == 1)
 		{
+			foreach(Transform i in spawnPoints0)
 			{
-				Transform[] tempArray = (spawnPoints0 as Transform[]);
-				int jsArrayIndex = 0;
-				for(; jsArrayIndex < tempArray.Length; jsArrayIndex++)
-								{
-									Transform i = ((Transform)tempArray[jsArrayIndex]);
-										Instantiate(projectile, i.position, i.rotation);
-								}
+				Instantiate(projectile, i.position, i.rotation);
 			}
 		}
 		else
 		{
 			if(level == 2)
 			{
+				foreach(Transform j in spawnPoints1)
 				{
-					Transform[] tempArray3 = (spawnPoints1 as Transform[]);
-					int jsArrayIndex2 = 0;
-					for(; jsArrayIndex2 < tempArray3.Length; jsArrayIndex2++)
-											{
-												Transform j = ((Transform)tempArray3[jsArrayIndex2]);
-													Instantiate(projectile, j.position, j.rotation);
-											}
+					Instantiate(projectile, j.position, j.rotation);
 				}
 			}
 			else
 			{
 				if(level == 3)
 				{
+					foreach(Transform k in spawnPoints2)
 					{
-						Transform[] tempArray5 = (spawnPoints2 as Transform[]);
-						int jsArrayIndex4 = 0;
-						for(; jsArrayIndex4 < tempArray5.Length; jsArrayIndex4++)
-													{
-														Transform k = ((Transform)tempArray5[jsArrayIndex4]);
-															Instantiate(projectile, k.position, k.rotation);
-													}
+						Instantiate(projectile, k.position, k.rotation);
 					}
 				}
 				else
 				{
 					if(level == 4)
 					{
+						foreach(Transform l in spawnPoints3)
 						{
-							Transform[] tempArray7 = (spawnPoints3 as Transform[]);
-							int jsArrayIndex6 = 0;
-							for(; jsArrayIndex6 < tempArray7.Length; jsArrayIndex6++)
-															{
-																Transform l = ((Transform)tempArray7[jsArrayIndex6]);
-																	Instantiate(projectile, l.position, l.rotation);
-															}
+							Instantiate(projectile, l.position, l.rotation);
 						}
 					}
 					else
 					{
 						if(level == 5)
 						{
+							foreach(Transform m in spawnPoints4)
 							{
-								Transform[] tempArray9 = (spawnPoints4 as Transform[]);
-								int jsArrayIndex8 = 0;
-								for(; jsArrayIndex8 < tempArray9.Length; jsArrayIndex8++)
-																		{
-																			Transform m = ((Transform)tempArray9[jsArrayIndex8]);
-																				Instantiate(projectile, m.position, m.rotation);
-																		}
+								Instantiate(projectile, m.position, m.rotation);
 							}
 						}
 					}
