@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 using UnityObject = UnityEngine.Object;
 
 [Serializable]
@@ -69,13 +67,9 @@ public class symbioDeathCutscene : MonoBehaviour
         // The children are activated one by one as well, since they may be inactive in their own
         // right.
         credits.gameObject.active = true;
-        IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(credits);
-        while (enumerator.MoveNext())
+        foreach (Transform child in credits)
         {
-            Transform child = (Transform) RuntimeServices.Coerce(
-                enumerator.Current, typeof(Transform));
             child.gameObject.active = true;
-            UnityRuntimeServices.Update(enumerator, child);
         }
 
         moveCredits = true;

@@ -123,13 +123,9 @@ public class tutor : MonoBehaviour
 	public virtual void NextStep ()
 	{
 		this.steps[this.onStep].gameObject.active = true;
-		System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.steps[this.onStep]);
-		while (enumerator.MoveNext())
+		foreach (Transform kid in this.steps[this.onStep])
 		{
-			Transform kid;
-			kid = (Transform) RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
 			kid.gameObject.active = true;
-			UnityRuntimeServices.Update(enumerator, kid);
 		}
 		StartCoroutine_Auto(this.MoveNextStep(this.steps[this.onStep]));
 		// Detaching first keeps the destroy from taking the old step's parent or siblings along.

@@ -1,5 +1,5 @@
 // Stand-in for UnityScript's runtime (UnityScript.Lang.dll), which no registry serves: the
-// late-bound calls, enumeration and builtins that the scripts' compiled UnityScript makes.
+// late-bound calls and builtins that the scripts' compiled UnityScript makes.
 using System;
 using System.Collections;
 using System.Globalization;
@@ -28,13 +28,6 @@ namespace UnityScript.Lang
             if (result is IEnumerator routine && target is MonoBehaviour behaviour)
                 behaviour.StartCoroutine(routine);
             return result;
-        }
-
-        public static IEnumerator GetEnumerator(object obj) => ((IEnumerable)obj).GetEnumerator();
-
-        /// <summary>Writes a changed loop value back; the scripts only loop over references, so nothing is kept.</summary>
-        public static void Update(IEnumerator e, object newValue)
-        {
         }
     }
 
