@@ -15,8 +15,8 @@ public class EnemyAI : MonoBehaviour
     {
         // Takes the first object tagged Player; with none in the scene, indexing the empty array
         // throws every frame.
-        var playerObj = (GameObject[])GameObject.FindGameObjectsWithTag("Player");
-        var player = (playerObj[0] as GameObject);
+        var playerObj = GameObject.FindGameObjectsWithTag("Player");
+        var player = playerObj[0];
         var distance = Vector3.Distance(player.transform.position, transform.position);
         // Exactly at seeDistance counts as out of sight.
         if (distance >= seeDistance)

@@ -25,8 +25,8 @@ public class KongregateAPI : MonoBehaviour
         var info = ((string)userInfoString).Split("|"[0]);
 
         userId = UnityBuiltins.parseInt(info[0]);
-        username = info[1] as String;
-        gameAuthToken = info[2] as String;
+        username = info[1];
+        gameAuthToken = info[2];
     }
 
     public virtual void OnGUI()
@@ -102,9 +102,8 @@ public class KongregateAPI : MonoBehaviour
 
     public virtual void OnLevelWasLoaded()
     {
-        // Every loaded scene needs a masterGameObject with a shop component, or this throws. Cash
-        // is truncated to an int before it is sent.
-        statValue = ((int)((shop)GameObject.Find("masterGameObject").GetComponent("shop")).cash);
+        // Every loaded scene needs a masterGameObject with a shop component, or this throws.
+        statValue = ((shop)GameObject.Find("masterGameObject").GetComponent("shop")).cash;
         Application.ExternalCall("kongregate.stats.submit", stat, statValue);
     }
 

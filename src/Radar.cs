@@ -30,9 +30,6 @@ public class Radar : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        float x = (centerObject.transform.position.x * mapScale);
-        float y = (centerObject.transform.position.z * mapScale);
-
         // The background is drawn before the blips so they stay on top.
         GUI.DrawTexture(new Rect(mapCenter.x - (mapWidth / 2),
         mapCenter.y - (mapHeight / 2), mapWidth, mapHeight), radarBG);
@@ -66,9 +63,7 @@ public class Radar : MonoBehaviour
 
     public virtual void DrawBlipsForEnemies()
     {
-        var goArray = ((GameObject[])GameObject.FindGameObjectsWithTag(enemyTag));
-        var minDist = Mathf.Infinity;
-        var v3Pos = transform.position;
+        var goArray = GameObject.FindGameObjectsWithTag(enemyTag);
         foreach (var go in goArray)
         {
             // Every enemy uses the chasing texture.

@@ -38,12 +38,11 @@ public class basicEnemy : MonoBehaviour
 
     public virtual void LateUpdate()
     {
-        var shoot = true;
         var targetRotation = Quaternion.LookRotation((player.position - myTrans.position));
         // Turns toward the player first and then moves along the new forward direction.
         myTrans.rotation = Quaternion.Slerp(myTrans.rotation, targetRotation, (Time.deltaTime * turnDamping));
         myTrans.Translate(0, 0, (speed * Time.deltaTime));
-        if ((shoots == shoot))
+        if (shoots)
         {
             // Fires once the timer exceeds rateOfFire. Both guns and projectile must be assigned
             // when shoots is true.

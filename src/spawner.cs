@@ -41,8 +41,7 @@ public class spawner : MonoBehaviour
 
     public virtual void Awake()
     {
-        GameObject val = GameObject.FindWithTag("LevelHandler");
-        levelHandler = val.transform;
+        levelHandler = GameObject.FindWithTag("LevelHandler").transform;
         // Each nest must announce itself so the level handler can count the enemies left; a
         // missing LevelHandler tag throws here.
         levelHandler.SendMessage("NewEnemy", bonusCash);

@@ -16,8 +16,7 @@ public class symbiostella : MonoBehaviour
 	}
 	public virtual void Awake ()
 	{
-		GameObject gameObject = GameObject.FindWithTag("Player");
-		this.player = gameObject.transform;
+		this.player = GameObject.FindWithTag("Player").transform;
 		this.myTrans = this.transform;
 		this.animation["new_idle"].wrapMode = WrapMode.Loop;
 		this.animation["new_flying"].wrapMode = WrapMode.Loop;
@@ -28,14 +27,13 @@ public class symbiostella : MonoBehaviour
 		GUI.skin = this.mySkin;
 		// The clip width scales with health over 50000, so the bar reads full only at 50000
 		// health; the default of 100 shows almost nothing.
-		GUI.BeginGroup(new Rect((float)275, (float)31, (float)this.bar.width * (this.health / 50000), (float)this.bar.height));
-		GUI.Box(new Rect((float)0, (float)0, (float)this.bar.width, (float)this.bar.height), this.bar);
+		GUI.BeginGroup(new Rect(275, 31, this.bar.width * (this.health / 50000), this.bar.height));
+		GUI.Box(new Rect(0, 0, this.bar.width, this.bar.height), this.bar);
 		GUI.EndGroup();
-		GUI.Label(new Rect((float)268, (float)15, (float)215, (float)50), this.front);
+		GUI.Label(new Rect(268, 15, 215, 50), this.front);
 	}
 	public virtual void LateUpdate ()
 	{
-		bool flag = true;
 		this.clock += (1 * Time.deltaTime);
 		// After 30 seconds grounded the boss starts a flight; ConvertFlight resets clock and
 		// inFlight after 11.7 seconds, so flights repeat roughly every 41.7 seconds.
@@ -44,7 +42,7 @@ public class symbiostella : MonoBehaviour
 			this.inFlight = true;
 			StartCoroutine_Auto(this.ConvertFlight());
 		}
-		if (this.inFlight == flag)
+		if (this.inFlight)
 		{
 			Quaternion to = Quaternion.LookRotation(this.player.position - this.myTrans.position);
 			this.myTrans.rotation = Quaternion.Slerp(this.myTrans.rotation, to, Time.deltaTime * this.turnDamping);
@@ -54,8 +52,8 @@ public class symbiostella : MonoBehaviour
 		// than that it stops turning.
 		if (this.playerClose == false)
 		{
-			Quaternion quaternion2 = Quaternion.LookRotation(this.player.position - this.head.position);
-			this.head.rotation = Quaternion.Slerp(this.head.rotation, quaternion2, Time.deltaTime * this.turnDamping);
+			Quaternion headTo = Quaternion.LookRotation(this.player.position - this.head.position);
+			this.head.rotation = Quaternion.Slerp(this.head.rotation, headTo, Time.deltaTime * this.turnDamping);
 			Vector3 direction = this.head.TransformDirection(Vector3.forward);
 			if (Physics.Raycast(this.head.position, direction, 1500))
 			{
@@ -68,13 +66,12 @@ public class symbiostella : MonoBehaviour
 				this.bigLaser = true;
 			}
 		}
-		float num2 = Vector3.Distance(this.player.position, this.myTrans.position);
-		bool flag2 = num2 <= (float)100;
-		if (flag2 == false)
+		float distance = Vector3.Distance(this.player.position, this.myTrans.position);
+		if (distance > 100)
 		{
 			this.playerClose = false;
 		}
-		if (num2 <= (float)100)
+		if (distance <= 100)
 		{
 			this.playerClose = true;
 		}
@@ -129,14 +126,11 @@ public class symbiostella : MonoBehaviour
 	}
 	public virtual System.Collections.IEnumerator Fire ()
 	{
-		int i = 0;
-		Transform[] these = this.guns;
-		int len = these.Length;
-		for (; i < len; i += 1)
+		foreach (Transform gun in this.guns)
 		{
-			UnityEngine.Object.Instantiate(this.projectile, these[i].position, these[i].rotation);
+			UnityEngine.Object.Instantiate(this.projectile, gun.position, gun.rotation);
 			// Staggers the guns evenly, e.g. 5 seconds over 4 guns fires one every 1.25 seconds.
-			yield return new WaitForSeconds(this.rateOfFire / these.Length);
+			yield return new WaitForSeconds(this.rateOfFire / this.guns.Length);
 		}
 		yield break;
 	}

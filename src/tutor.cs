@@ -14,7 +14,6 @@ public class tutor : MonoBehaviour
 	
 	public virtual void Update ()
 	{
-		bool flag = true;
 		this.curTime += (1 * Time.deltaTime);
 		float horizontal = Input.GetAxis("Horizontal");
 		bool alterTime = false;
@@ -59,7 +58,7 @@ public class tutor : MonoBehaviour
 			}
 			break;
 		case 4:
-			if (alterTime == flag)
+			if (alterTime)
 			{
 				this.NextStep();
 				alterTime = false;
@@ -140,9 +139,8 @@ public class tutor : MonoBehaviour
 	/// </summary>
 	public virtual System.Collections.IEnumerator MoveNextStep ( Transform i  )
 	{
-		bool flag = true;
 		bool counter = true;
-		while (counter == flag)
+		while (counter)
 		{
 			if (i == null)
 			{

@@ -12,11 +12,10 @@ public class weapons : MonoBehaviour
 	
 	public virtual void OnGUI ()
 	{
-		bool flag = true;
-		GUI.Label(new Rect((float)585, (float)350, (float)this.curTex.width, (float)this.curTex.height), this.curTex);
-		if (this.overHeated == flag)
+		GUI.Label(new Rect(585, 350, this.curTex.width, this.curTex.height), this.curTex);
+		if (this.overHeated)
 		{
-			GUI.Label(new Rect((float)645, (float)287, (float)25, (float)140), this.overheatImage);
+			GUI.Label(new Rect(645, 287, 25, 140), this.overheatImage);
 		}
 		if ((this.paused == false) && (this.inTut == false))
 		{
@@ -24,14 +23,13 @@ public class weapons : MonoBehaviour
 			// Screen points have y up while GUI has y down; the fixed 460 assumes a screen of that
 			// height.
 			aimTarget.y = 460 - aimTarget.y;
-			GUI.Label(new Rect(aimTarget.x - this.curCrosshair.width / 2, aimTarget.y - this.curCrosshair.height / 2, (float)this.curCrosshair.width, (float)this.curCrosshair.height), this.curCrosshair);
+			GUI.Label(new Rect(aimTarget.x - this.curCrosshair.width / 2, aimTarget.y - this.curCrosshair.height / 2, this.curCrosshair.width, this.curCrosshair.height), this.curCrosshair);
 		}
 	}
 	
 	public virtual void Update ()
 	{
-		bool flag = true;
-		if (this.paused == flag)
+		if (this.paused)
 		{
 			return;
 		}
@@ -39,7 +37,7 @@ public class weapons : MonoBehaviour
 		float scroll = Input.GetAxis("Mouse ScrollWheel");
 		// Input is read before this return but ignored, so scrolling while overheated never
 		// changes weapon.
-		if (this.overHeated == flag)
+		if (this.overHeated)
 		{
 			return;
 		}
@@ -54,16 +52,15 @@ public class weapons : MonoBehaviour
 		if (swap < 0 || scroll < 0)
 		{
 			this.ci[this.curWeapon].SendMessage("Sleep");
-			int num2 = this.curWeapon;
-			if (num2 == 0)
+			if (this.curWeapon == 0)
 			{
 				this.curWeapon = 2;
 			}
-			else if (num2 == 1)
+			else if (this.curWeapon == 1)
 			{
 				this.curWeapon = 0;
 			}
-			else if (num2 == 2)
+			else if (this.curWeapon == 2)
 			{
 				this.curWeapon = 1;
 			}
@@ -74,16 +71,15 @@ public class weapons : MonoBehaviour
 		else if (swap > 0 || scroll > 0)
 		{
 			this.ci[this.curWeapon].SendMessage("Sleep");
-			int num4 = this.curWeapon;
-			if (num4 == 0)
+			if (this.curWeapon == 0)
 			{
 				this.curWeapon = 1;
 			}
-			else if (num4 == 1)
+			else if (this.curWeapon == 1)
 			{
 				this.curWeapon = 2;
 			}
-			else if (num4 == 2)
+			else if (this.curWeapon == 2)
 			{
 				this.curWeapon = 0;
 			}
@@ -131,8 +127,7 @@ public class weapons : MonoBehaviour
 	
 	public virtual void Pause ()
 	{
-		bool flag = true;
-		if (this.paused == flag)
+		if (this.paused)
 		{
 			TurnOn();
 		}
