@@ -243,11 +243,11 @@ public class shop : MonoBehaviour
     /// </summary>
     public virtual void LevelFinnished(int bonusCash)
     {
-        Transform val = (Transform) UnityObject.Instantiate(cutSceneShip,
+        Transform cutScene = (Transform) UnityObject.Instantiate(cutSceneShip,
             ship.position, ship.rotation);
         // The cutscene prefab must have a child named "ship", and CutSceneDone and the shop's Next
         // button rely on it.
-        curTempShip = val.Find("ship");
+        curTempShip = cutScene.Find("ship");
         curTempShip.SendMessage("StartCutScene", transform,
             SendMessageOptions.RequireReceiver);
         // The real ship is hidden rather than destroyed, because LoadNextLevel and LoadLevel

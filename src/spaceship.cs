@@ -181,10 +181,10 @@ public class spaceship : MonoBehaviour
         health -= damage;
         if (!(health > 0))
         {
-            Transform val = (Transform) UnityObject.Instantiate(deadShip,
+            Transform wreck = (Transform) UnityObject.Instantiate(deadShip,
                 transform.position, transform.rotation);
             // The wreck is given the master transform so it can report the death.
-            val.SendMessage("WhoIsYourDaddy", master);
+            wreck.SendMessage("WhoIsYourDaddy", master);
             transform.BroadcastMessage("TurnWayOff");
             mesh.gameObject.active = false;
             gameObject.active = false;

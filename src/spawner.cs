@@ -84,11 +84,11 @@ public class spawner : MonoBehaviour
 
     public virtual void Spawn()
     {
-        int num = UnityEngine.Random.Range(0, spawns.Length);
+        int choice = UnityEngine.Random.Range(0, spawns.Length);
         // The next spawn delay comes from the chosen prefab, so spawnTimes must be at least as
         // long as spawns.
-        rateOfSpawn = spawnTimes[num];
-        UnityObject.Instantiate(spawns[num], spawnPoint.position,
+        rateOfSpawn = spawnTimes[choice];
+        UnityObject.Instantiate(spawns[choice], spawnPoint.position,
             spawnPoint.rotation);
     }
 }
