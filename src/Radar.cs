@@ -45,16 +45,16 @@ public class Radar : MonoBehaviour
         // Converts radians to degrees and subtracts the ship's yaw, so the radar turns with the
         // ship. Example: ship at the origin with yaw 0 and enemy at z=100 gives atan2(0,-100)=180,
         // so angle = 180-270 = -90.
-        float angle = (((Mathf.Atan2(sin, cos) * 57.29578f) - 270) - centerObject.eulerAngles.y);
+        float angle = (((Mathf.Atan2(sin, cos) * Mathf.Rad2Deg) - 270) - centerObject.eulerAngles.y);
         // Converts back to radians. Continuing the example, blipX = 0 and blipY = -100, which
         // mapScale 0.3 turns into -30, i.e. 30 px above the center.
-        float blipX = (distance * Mathf.Cos((angle * 0.0174532924f)));
-        float blipY = (distance * Mathf.Sin((angle * 0.0174532924f)));
+        float blipX = (distance * Mathf.Cos((angle * Mathf.Deg2Rad)));
+        float blipY = (distance * Mathf.Sin((angle * Mathf.Deg2Rad)));
         blipX = (blipX * mapScale);
         blipY = (blipY * mapScale);
         // Blips are drawn only within ±52 px horizontally and ±32 px vertically of the center. At
         // scale 0.3 an enemy straight ahead shows only up to about 106 units away.
-        if ((((!(blipX >= 52) && !(blipX <= (52 * -1))) && !(blipY >= 32)) && !(blipY <= (32 * -1))))
+        if ((((!(blipX >= 52) && !(blipX <= -52)) && !(blipY >= 32)) && !(blipY <= -32)))
         {
             // The blip is a 4x4 square anchored at its top-left corner, shifted up one pixel.
             GUI.DrawTexture(new Rect(mapCenter.x + blipX, mapCenter.y + blipY - 1, 4f, 4f), (Texture)aTexture);

@@ -279,7 +279,7 @@ public class shop : MonoBehaviour
         // The ship lives on across loads, so its pose is reset to the origin with an identity
         // rotation.
         ship.position = Vector3.zero;
-        ship.rotation = new Quaternion(0, 0, 0, 1);
+        ship.rotation = Quaternion.identity;
         UnityRuntimeServices.Invoke(laser.GetComponent("laser"), "TurnOn",
             new object[] {}, typeof(MonoBehaviour));
         // LevelUp refills health and energy from the current upgrade levels, so the levels must be
@@ -395,7 +395,7 @@ public class shop : MonoBehaviour
             "enabled", true);
         shipWeapons.SendMessage("TurnOn");
         ship.position = Vector3.zero;
-        ship.rotation = new Quaternion(0, 0, 0, 1);
+        ship.rotation = Quaternion.identity;
         UnityRuntimeServices.Invoke(laser.GetComponent("laser"), "TurnOn",
             new object[] {}, typeof(MonoBehaviour));
         UnityRuntimeServices.Invoke(ship.GetComponent("spaceship"),

@@ -168,7 +168,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float Infinity = float.PositiveInfinity;
-        public const float Deg2Rad = MathF.PI / 180, Rad2Deg = 180 / MathF.PI;
+        public const float Deg2Rad = MathF.PI / 180, Rad2Deg = 1 / Deg2Rad;
 
         public static float Round(float f) => MathF.Round(f);
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
