@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 [Serializable]
 public class levelSelectMenuGUI : MonoBehaviour

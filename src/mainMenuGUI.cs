@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Boo.Lang.Runtime;
-using UnityEngine.SocialPlatforms;
 
 [Serializable]
 public class mainMenuGUI : MonoBehaviour

@@ -212,11 +212,3 @@ namespace UnityEngine
         public static GUILayoutOption Width(float width) => new GUILayoutOption { width = width };
     }
 }
-
-namespace UnityEngine.SocialPlatforms
-{
-    /// <summary>Only here so that the scripts' using of this namespace compiles.</summary>
-    public interface ISocialPlatform
-    {
-    }
-}
