@@ -67,7 +67,7 @@ public class symbiostella : MonoBehaviour
 			}
 		}
 		float distance = Vector3.Distance(this.player.position, this.myTrans.position);
-		if (distance > 100)
+		if (!(distance <= 100))
 		{
 			this.playerClose = false;
 		}
