@@ -37,7 +37,7 @@ namespace Boo.Lang.Runtime
             return Convert.ChangeType(result, wider, CultureInfo.InvariantCulture);
         }
 
-        public static object Coerce(object value, Type toType) =>
+        private static object Coerce(object value, Type toType) =>
             value == null || toType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, toType, CultureInfo.InvariantCulture);
     }
 }
